@@ -291,7 +291,7 @@
 			// Reset the button once nothing is held.
 			if (itemExtensions.Count == 0)
 			{
-				GameUI.Get().SetAlt2("button_empty");
+				GameUI.Get().SetAlt2("button_empty", null);
 			}
 		}
 	}

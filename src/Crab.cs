@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks the crab enemy, which WaterFloater keeps upright in water.
+/// </summary>
+public class Crab : MonoBehaviour
+{
+}

@@ -13,7 +13,7 @@ public class MenuTests : Play
         {
             Assert.Contains(name + " initilized", printed);
         }
-        Assert.True(Find("MainMenu").activeSelf);
+        Assert.True(MainMenu.Get().gameObject.activeSelf);
         Assert.False(new Level { levelID = Level.LevelID.Level001 }.IsLevelLocked());
         Assert.True(GameConfiguration.easyMode);
     }
@@ -22,11 +22,11 @@ public class MenuTests : Play
     public void PlayOpensTheSeasonsAndBackReturns()
     {
         Run("frames 1", "click Play");
-        Assert.False(Find("MainMenu").activeSelf);
-        Assert.True(Find("Seasons").activeSelf);
+        Assert.False(MainMenu.Get().gameObject.activeSelf);
+        Assert.True(Seasons.Get().gameObject.activeSelf);
         Run("click Back");
-        Assert.True(Find("MainMenu").activeSelf);
-        Assert.False(Find("Seasons").activeSelf);
+        Assert.True(MainMenu.Get().gameObject.activeSelf);
+        Assert.False(Seasons.Get().gameObject.activeSelf);
     }
 
     [Fact]
@@ -46,7 +46,7 @@ public class MenuTests : Play
         Assert.Null(boxes[1].GetComponentInChildren<tk2dTextMesh>());
 
         Run("click Back", "frames 1");
-        Assert.True(Find("Seasons").activeSelf);
+        Assert.True(Seasons.Get().gameObject.activeSelf);
         Assert.Empty(Levels.Get().GetComponentsInChildren<LevelButton>(true));
     }
 

@@ -47,7 +47,7 @@ public abstract class Play : IDisposable
 
     protected static GameObject Find(string name)
     {
-        return Engine.Roots.SelectMany(r => r.GetComponentsInChildren<Transform>(true)).Select(t => t.gameObject).FirstOrDefault(g => g.name == name);
+        return Engine.Roots.SelectMany(r => r.GetComponentsInChildren<Transform>()).Select(t => t.gameObject).FirstOrDefault(g => g.name == name);
     }
 
     protected static PlayerScript Player { get { return MapControll.Get().player; } }

@@ -92,27 +92,27 @@ public static class Scene
         Box(star, 1, 1).isTrigger = true;
         Sprite(star, art, "star");
 
-        GameObject wall = Solid("Wall", levelObject, 3, -7, 1, 4, null);
+        GameObject wall = Solid("Wall", levelObject, 11, -7, 1, 4, null);
         Sprite(wall, organizer.seasonCollection1, "stone1");
         wall.AddComponent<MapTile>().destructable = true;
         Vital(wall, 20).vanishing = true;
-        GameObject tile = Solid("Tile", levelObject, 0, -8.5f, 1, 1, null);
+        GameObject tile = Solid("Tile", levelObject, 8, -8.5f, 1, 1, null);
         Sprite(tile, organizer.seasonCollection1, "stone2");
         tile.AddComponent<MapTile>();
 
-        GameObject spikes = Make("Spikes", levelObject, 7, -8.75f);
-        Box(spikes, 1.5f, 0.5f).isTrigger = true;
+        GameObject spikes = Make("Spikes", levelObject, 5.5f, -8.5f);
+        Box(spikes, 1.5f, 1).isTrigger = true;
         spikes.AddComponent<DemageCollider>().demage = 25;
         Sprite(spikes, art, "spikes");
 
         if (level.bgType == BackGround.BackGroundType.BGWater)
         {
-            GameObject water = Make("Water", levelObject, 14, -7);
+            GameObject water = Make("Water", levelObject, 1, -7);
             Box(water, 6, 4).isTrigger = true;
             Sprite(water, art, "water");
-            GameObject crab = Make("Crab", levelObject, 14, -6.5f);
+            GameObject crab = Make("Crab", levelObject, 1, -8.75f);
             crab.transform.localRotation = Quaternion.AngleAxis(30, Vector3.forward);
-            Body(crab).drag = 1;
+            Body(crab).angularDrag = 2;
             Box(crab, 0.8f, 0.5f);
             crab.AddComponent<Crab>();
             crab.AddComponent<WaterFloater>();

@@ -214,23 +214,26 @@ namespace UnityEngine
             }
             List<Collider> colliders = Colliders();
             HashSet<long> live = new HashSet<long>();
-            for (int i = 0; i < colliders.Count; i++)
+            // Solid contacts first, so triggers see where the bodies end up.
+            foreach (bool triggers in new[] { false, true })
             {
-                for (int j = i + 1; j < colliders.Count; j++)
+                for (int i = 0; i < colliders.Count; i++)
                 {
-                    Collider a = colliders[i], b = colliders[j];
-                    Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
-                    long key = Key(a, b);
-                    if ((ra == null && rb == null) || ignored.Contains(key) || !a.enabled || !b.enabled)
+                    for (int j = i + 1; j < colliders.Count; j++)
                     {
-                        continue;
+                        Collider a = colliders[i], b = colliders[j];
+                        Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+                        long key = Key(a, b);
+                        if ((ra == null && rb == null) || ignored.Contains(key) || !a.enabled || !b.enabled || (a.isTrigger || b.isTrigger) != triggers)
+                        {
+                            continue;
+                        }
+                        live.Add(key);
+                        if (ra != rb)
+                        {
+                            Contact(a, b, ra, rb, key);
+                        }
                     }
-                    live.Add(key);
-                    if (ra == rb)
-                    {
-                        continue;
-                    }
-                    Contact(a, b, ra, rb, key);
                 }
             }
             touching.IntersectWith(live);
@@ -275,24 +278,29 @@ namespace UnityEngine
             if (inside && a.enabled && b.enabled)
             {
                 Vector3 axis = overlap.x < overlap.y ? Vector3.right : Vector3.up;
-                float depth = Math.Min(overlap.x, overlap.y);
                 float side = Vector3.Dot(ba.center - bb.center, axis) >= 0 ? 1 : -1;
-                float share = ra != null && rb != null ? 0.5f : 1;
-                PushOut(ra, axis * (side * depth * share));
-                PushOut(rb, axis * (-side * depth * share));
+                Separate(ra, rb, axis * (side * Math.Min(overlap.x, overlap.y)));
             }
         }
 
-        // Moves the body out along the push and stops it moving back in.
-        static void PushOut(Rigidbody body, Vector3 push)
+        // Pushes the bodies apart; where they were closing in, they go on together along the push
+        // and a lone body stops against the fixed collider.
+        static void Separate(Rigidbody ra, Rigidbody rb, Vector3 push)
         {
-            if (body != null)
+            Vector3 n = push.normalized;
+            float va = ra == null ? 0 : Vector3.Dot(ra.velocity, n), vb = rb == null ? 0 : Vector3.Dot(rb.velocity, n);
+            float together = ra != null && rb != null ? (va + vb) / 2 : 0;
+            float share = ra != null && rb != null ? 0.5f : 1;
+            bool closing = va - vb < 0;
+            if (ra != null)
             {
-                body.transform.position += push;
-                if (Vector3.Dot(body.velocity, push) < 0)
-                {
-                    body.velocity -= push.normalized * Vector3.Dot(body.velocity, push.normalized);
-                }
+                ra.transform.position += push * share;
+                ra.velocity += closing ? n * (together - va) : Vector3.zero;
+            }
+            if (rb != null)
+            {
+                rb.transform.position -= push * share;
+                rb.velocity += closing ? n * (together - vb) : Vector3.zero;
             }
         }
 

@@ -15,7 +15,7 @@ public static class Scene
         organizer = new GameObject("PanelOrganizer").AddComponent<PanelOrganizer>();
         organizer.fontData1 = new tk2dFontData();
         organizer.levelBoxCollection1 = Collection("box_locked 4x4", "box_level 4x4", "star");
-        organizer.seasonCollection1 = Collection("stone1", "stone2", "stone3", "stone4", "stone_grass", "leaf1", "leaf2", "leaf3");
+        organizer.seasonCollection1 = Collection("stone1 1x1", "stone2 1x1", "stone3 1x1", "stone4 1x1", "stone_grass", "leaf1", "leaf2", "leaf3");
         organizer.seasonBackground1 = Collection("grass1", "grass2", "grass3", "grass4");
         ui = Collection("play 3x1", "season01 4x3", "back 2x1", "pause 1x1", "button_empty 1x1", "drop 1x1", "ignition 2x2",
             "joystick 2x2", "resume 3x1", "exit 3x1", "replay 3x1", "next 3x1", "hb_full", "hb_empty", "arrow", "star", "arm");
@@ -42,7 +42,7 @@ public static class Scene
 
         GameObject flat = Background("BGFlat", mapObject, BackGround.BackGroundType.BGFlat);
         Make("DropStorm", flat, 0, 10, 5).AddComponent<DropStorm>();
-        GameObject spaceship = Make("Spaceship", flat, -20, 6, 8);
+        GameObject spaceship = Make("Spaceship", flat, 25, 6, 8);
         spaceship.AddComponent<Spaceship>().ignitionSprite = Sprite(Make("SpaceshipIgnition", spaceship, -1.5f, 0), art, "flame");
         Sprite(spaceship, art, "spaceship");
         Background("BGWater", mapObject, BackGround.BackGroundType.BGWater).SetActive(false);
@@ -92,11 +92,11 @@ public static class Scene
         Box(star, 1, 1).isTrigger = true;
         Sprite(star, art, "star");
 
-        GameObject wall = Solid("Wall", levelObject, 11, -7, 1, 4, null);
-        Sprite(wall, organizer.seasonCollection1, "stone1");
+        GameObject wall = Make("Wall", levelObject, 11, -7);
+        Sprite(wall, organizer.seasonCollection1, "stone1").scale = new Vector3(1, 4, 1);
         wall.AddComponent<MapTile>().destructable = true;
         Vital(wall, 20).vanishing = true;
-        GameObject tile = Solid("Tile", levelObject, 8, -8.5f, 1, 1, null);
+        GameObject tile = Make("Tile", levelObject, 8, -8.5f);
         Sprite(tile, organizer.seasonCollection1, "stone2");
         tile.AddComponent<MapTile>();
 
@@ -316,10 +316,7 @@ public static class Scene
     {
         GameObject go = Make(name, parent, x, y);
         Box(go, width, height);
-        if (sprite != null)
-        {
-            Sprite(go, art, sprite);
-        }
+        Sprite(go, art, sprite);
         return go;
     }
 

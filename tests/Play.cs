@@ -33,7 +33,7 @@ public abstract class Play : IDisposable
     {
         string text = output.ToString();
         output.GetStringBuilder().Clear();
-        Assert.DoesNotContain("Exception", text);
+        Assert.False(text.Contains("Exception"), text);
         return text;
     }
 

@@ -141,7 +141,7 @@ public static class Scene
         GameObject smoke = Make("Smoke", playerObject, 0, 0.3f);
         smoke.SetActive(false);
         player.smokeParticles = smoke.AddComponent<ParticleSystem>();
-        input.ignitionParticle = Make("Ignition", playerObject, 0, -0.3f).AddComponent<ParticleSystem>();
+        input.ignitionParticle = Make("Flame", playerObject, 0, -0.3f).AddComponent<ParticleSystem>();
         GameObject explosion = Make("Explosion", playerObject, 0, 0);
         explosion.SetActive(false);
         player.explosionGenerator = explosion.AddComponent<ParticleGenerator>();

@@ -141,6 +141,8 @@ public class LevelTests : Play
         Run("frames 10");
         Assert.Contains("sound jump", Printed());
         Assert.False(crab.collider.enabled);
+        Run("keyup RightArrow", "key LeftArrow", "frames 1");
+        Assert.Equal(-10, Player.constantForce.force.x, 3);
         Run("frames 50");
         Assert.True(crab.position.y < -10);
     }

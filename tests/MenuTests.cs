@@ -53,11 +53,78 @@ public class MenuTests : Play
     [Fact]
     public void EscapeOnTheMainMenuQuitsThreeFramesLater()
     {
-        Run("frames 1", "key Escape", "frames 1");
-        Assert.Contains("Goodbye traveler..", Printed());
-        Run("frames 2");
+        Run("frames 1", "key Escape", "frames 1", "keyup Escape", "key Escape", "frames 1");
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(Printed(), "Goodbye traveler.."));
+        Run("frames 1");
         Assert.False(Engine.QuitRequested);
         Run("frames 1");
         Assert.True(Engine.QuitRequested);
+    }
+
+    [Fact]
+    public void TheMenusBackgroundDropsFireEverySixSecondsAndItsSpaceshipMovesLoopsAndFlashes()
+    {
+        Run("frames 1");
+        Transform spaceship = Find("Spaceship").transform;
+        tk2dBaseSprite flame = Find("SpaceshipIgnition").GetComponent<tk2dBaseSprite>();
+        float x = spaceship.position.x;
+        Run("frames 25");
+        Assert.Equal(x + 0.5f, spaceship.position.x, 3);
+        Assert.Equal(0.75f, flame.color.a, 1);
+        Run("frames 230");
+        Assert.True(spaceship.localPosition.x < -25);
+        Assert.Null(Find("FireDrop(Clone)"));
+        Run("frames 50");
+        Transform drop = Find("FireDrop(Clone)").transform;
+        Assert.Equal(Find("DropStorm").transform.position.y, drop.position.y, 0);
+        Run("frames 10");
+        Assert.Equal(Find("DropStorm").transform.position.y - 0.8f, drop.position.y, 0);
+    }
+
+    [Fact]
+    public void LocksAndStarsAreKeptAcrossARestart()
+    {
+        string file = System.IO.Path.GetTempFileName();
+        PlayerPrefs.UseFile(file);
+        StartLevel(1);
+        Run("key UpArrow", "frames 40");
+        Assert.True(Level.GetStar(Level.LevelID.Level001));
+
+        PlayerPrefs.UseFile(file);
+        game = new Program();
+        Run("frames 2", "click Play", "click Season01", "frames 2");
+        LevelButton[] boxes = Levels.Get().GetComponentsInChildren<LevelButton>();
+        Assert.Equal("star", boxes[0].GetComponentsInChildren<tk2dBaseSprite>()[1].CurrentSprite.name);
+        Assert.Equal("box_locked", boxes[1].GetComponent<tk2dBaseSprite>().CurrentSprite.name);
+        System.IO.File.Delete(file);
+    }
+
+    [Fact]
+    public void TheSettingsChooseTheSpeedTheControlsAndTheSpareButtons()
+    {
+        PlayerPrefs.SetInt("speed", 1);
+        StartLevel(1);
+        Assert.False(GameConfiguration.easyMode);
+        Assert.Equal(new object[] { 0.4f, 2, 2.8f }, new object[] { GameConfiguration.GetBlockSpeed(), GameConfiguration.GetPointsMultiplier(), GameConfiguration.GetGenerationPauseTime() });
+        GameConfiguration.easyMode = true;
+        Assert.Equal(new object[] { 0.25f, 1, 5.5f }, new object[] { GameConfiguration.GetBlockSpeed(), GameConfiguration.GetPointsMultiplier(), GameConfiguration.GetGenerationPauseTime() });
+
+        Assert.True(Find("JoyStick").activeSelf);
+        Assert.False(GameUI.Get().buttonIgnition.gameObject.activeSelf);
+        GameUI.useJoystick = false;
+        GameUI.Get().RefreshButtons();
+        Assert.Null(Find("JoyStick"));
+        Assert.True(GameUI.Get().buttonIgnition.gameObject.activeSelf);
+
+        int pressed = 0;
+        GameUI.Get().SetAlt1("drop", b => pressed++);
+        Assert.Equal("drop", GameUI.Get().buttonAlt1.GetSprite().CurrentSprite.name);
+        Run("click Alt1");
+        Assert.Equal(1, pressed);
+        GameUI.Get().buttonAlt1.DisableButton(true);
+        Run("click Alt1");
+        Assert.Equal(1, pressed);
+        GameUI.Get().SetAlt1("button_empty", b => pressed++);
+        Assert.False(GameUI.Get().buttonAlt1.gameObject.activeSelf);
     }
 }

@@ -237,6 +237,6 @@ public class LevelTests : Play
     static bool PointsAt(Transform compass, Vector3 target)
     {
         target.z = compass.position.z;
-        return Vector3.Dot(compass.forward, (target - compass.position).normalized) > 0.999f;
+        return Vector3.Dot(compass.rotation * Vector3.forward, (target - compass.position).normalized) > 0.999f;
     }
 }

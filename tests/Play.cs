@@ -26,6 +26,7 @@ public abstract class Play : IDisposable
     public void Dispose()
     {
         Console.SetOut(console);
+        Printed();
     }
 
     // What the game printed since the last call.

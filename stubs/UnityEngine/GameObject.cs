@@ -159,7 +159,6 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        public bool enabled = true;
     }
 
     public sealed class Coroutine { }

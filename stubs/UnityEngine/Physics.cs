@@ -108,7 +108,6 @@ namespace UnityEngine
                 return false;
             }
             hitInfo.collider = this;
-            hitInfo.distance = near;
             hitInfo.point = ray.origin + ray.direction * near;
             return true;
         }
@@ -146,7 +145,6 @@ namespace UnityEngine
     {
         public Collider collider;
         public Vector3 point;
-        public float distance;
     }
 
     public static class Physics
@@ -306,10 +304,7 @@ namespace UnityEngine
 
         static void Send(GameObject target, string message, object value)
         {
-            if (target.activeInHierarchy)
-            {
-                target.SendMessage(message, value, SendMessageOptions.DontRequireReceiver);
-            }
+            target.SendMessage(message, value, SendMessageOptions.DontRequireReceiver);
         }
     }
 }

@@ -131,6 +131,8 @@ public class LevelTests : Play
     {
         PlayerPrefs.SetInt("Level002_locked", 1);
         StartLevel(2);
+        Assert.Equal(BackGround.BackGroundType.BGWater, MapControll.Get().currentBg.bgType);
+        Assert.Null(Find("BGFlat"));
         Transform crab = Find("Crab").transform;
         Assert.True(crab.rotation.eulerAngles.z > 350);
         Run("key RightArrow", "frames 105");

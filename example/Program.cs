@@ -14,8 +14,6 @@ public class Program
 
     public static void Main(string[] args)
     {
-        CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
-        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         PlayerPrefs.UseFile(args.Length > 0 ? args[0] : "playerprefs.txt");
         Program program = new Program();
         string line;
@@ -27,6 +25,7 @@ public class Program
 
     public Program()
     {
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Engine.Clear();
         Engine.SceneLoader = level => Scene.Build();
         Scene.Build();

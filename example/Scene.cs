@@ -71,9 +71,7 @@ public static class Scene
         level.levelID = id;
         level.seasonID = Level.SeasonID.Season01;
         level.bgType = n % 2 == 0 ? BackGround.BackGroundType.BGWater : BackGround.BackGroundType.BGFlat;
-        MapGrid grid = levelObject.AddComponent<MapGrid>();
-        grid.mapGrid = new Vector2(1, 1);
-        grid.tileSize = new Vector2(1, 1);
+        levelObject.AddComponent<MapGrid>();
 
         Solid("GroundField", levelObject, 0, -9.5f, 40, 1, "ground");
         Solid("StartFieldBase", levelObject, -15, -8.75f, 3, 0.5f, "pad");
@@ -129,7 +127,7 @@ public static class Scene
         Box(playerObject, 1, 0.5f);
         PlayerScript player = playerObject.AddComponent<PlayerScript>();
         PlayerInput input = playerObject.AddComponent<PlayerInput>();
-        player.vitalBehaviour = Vital(playerObject, 100);
+        Vital(playerObject, 100);
         playerObject.AddComponent<WaterFloater>();
 
         GameObject image = Make("Image", playerObject, 0, 0);

@@ -15,6 +15,8 @@ public class Program
     public static void Main(string[] args)
     {
         PlayerPrefs.UseFile(args.Length > 0 ? args[0] : "playerprefs.txt");
+        // The game has no control of its own for this setting.
+        GameUI.useJoystick = !(args.Length > 1 && args[1] == "nojoystick");
         Program program = new Program();
         string line;
         while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)

@@ -109,4 +109,14 @@ public class RuleTests : Play
         Run("release");
         Assert.False(Player.playerInput.ignitionButton);
     }
+
+    [Fact]
+    public void APrizeCarriedAcrossThePadInUnderASecondIsNotCollected()
+    {
+        StartLevel(1);
+        Run("key RightArrow", "frames 15", "keyup RightArrow", "frames 10", "key LeftArrow", "frames 1", "key UpArrow", "frames 3", "keyup UpArrow", "frames 60");
+        Assert.True(Player.transform.position.x < -17);
+        Assert.NotNull(Player.GetPrizeItem());
+        Assert.Equal(0, MapControll.Get().prizeCollected);
+    }
 }

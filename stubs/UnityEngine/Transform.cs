@@ -42,14 +42,7 @@ namespace UnityEngine
 
         internal void Attach(Transform newParent)
         {
-            if ((object)m_Parent != null)
-            {
-                m_Parent.children.Remove(this);
-            }
-            else
-            {
-                Engine.roots.Remove(this);
-            }
+            Detach();
             m_Parent = newParent;
             if ((object)newParent != null)
             {
@@ -59,6 +52,19 @@ namespace UnityEngine
             {
                 Engine.roots.Add(this);
             }
+        }
+
+        internal void Detach()
+        {
+            if ((object)m_Parent != null)
+            {
+                m_Parent.children.Remove(this);
+            }
+            else
+            {
+                Engine.roots.Remove(this);
+            }
+            m_Parent = null;
         }
 
         public Vector3 lossyScale

@@ -240,7 +240,7 @@ public static class Scene
         particles.fireDrop = Effect("FireDrop", particlesObject, "fire");
         particles.fireDrop.AddComponent<FireDrop>();
         particles.fireDrop.AddComponent<DemageCollider>().demage = 10;
-        Box(particles.fireDrop, 0.2f, 0.2f).isTrigger = true;
+        Box(particles.fireDrop, 0.08f, 0.08f).isTrigger = true;
         particles.waterSplash = Effect("WaterSplash", particlesObject, "splash");
         particles.crushFx = Effect("Crush", particlesObject, "crush");
         particles.wallBreak = Effect("WallBreak", particlesObject, "wall_break");

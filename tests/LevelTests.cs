@@ -155,11 +155,13 @@ public class LevelTests : Play
         StartLevel(1);
         Run("key RightArrow", "frames 25", "key D", "frames 1", "keyup D", "frames 60");
         Assert.IsType<WeaponExtension>(Player.GetComponentInChildren<ItemExtension>());
+        int hitPoints = Player.GetComponent<VitalBehaviour>().hitPoints;
         Run("key F", "frames 1");
         GameObject drop = Find("FireDrop(Clone)");
         float x = drop.transform.position.x;
         Run("frames 5");
         Assert.Equal(x + 0.5f, drop.transform.position.x, 2);
+        Assert.Equal(hitPoints, Player.GetComponent<VitalBehaviour>().hitPoints);
     }
 
     [Fact]

@@ -45,7 +45,7 @@ public class GrassGenerator : MonoBehaviour
 
         Vector3 nextPosition = Vector3.zero;
 
-        nextPosition.x = -(spriteSize / 2) + grassLenght / 2;
+        nextPosition.x = transform.position.x - (spriteSize / 2) + grassLenght / 2;
         nextPosition.z = transform.position.z;
 
         for (int i = 0; i < numberOfGrass; i++)

@@ -24,7 +24,7 @@ public class StartField : MonoBehaviour
 			{
 				bulbTimer = BULB_DURATION;
 				bulbFlash = !bulbFlash;
-				Color bulbColor = MapControll.Get().IsLevelComplete()==true?new Color(0, 183, 0, 1):new Color(183, 0, 0, 1);
+				Color bulbColor = MapControll.Get().IsLevelComplete()==true?new Color(0, 183/255f, 0, 1):new Color(183/255f, 0, 0, 1);
 				bulbSprite.color = bulbFlash?bulbColor:Color.black;
 			}
 		}	

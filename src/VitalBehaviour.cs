@@ -51,12 +51,11 @@ public class VitalBehaviour : MonoBehaviour
             hitPoints -= demageDone;
         }
 
-        // A DemageCollider deals squared-speed damage on top of the first deduction, so the same
-        // hit can count twice.
+        // A DemageCollider deals its own damage on top of the impact's.
         if (demageCollider)
         {
-			demageDone = (int) field.relativeVelocity.sqrMagnitude; 
-            hitPoints -= demageDone;
+			demageDone += demageCollider.GetDemage(); 
+            hitPoints -= demageCollider.GetDemage();
         }
 		
 		ProcessDestuctor(field.collider.gameObject);

@@ -82,7 +82,7 @@ public class LevelTests : Play
         tk2dBaseSprite bulb = Find("Bulb").GetComponent<tk2dBaseSprite>();
         float green = bulb.color.g;
         Run("frames 51");
-        Assert.Equal(183, System.Math.Max(green, bulb.color.g));
+        Assert.Equal(183 / 255f, System.Math.Max(green, bulb.color.g), 3);
         Assert.NotEqual(Vector3.zero, Find("Head").transform.localPosition - new Vector3(0, 0.4f, 0));
     }
 

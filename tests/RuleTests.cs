@@ -71,9 +71,18 @@ public class RuleTests : Play
     public void AHazardCostsItsDamage()
     {
         StartLevel(1);
+        GameObject rock = new GameObject("Rock");
+        rock.transform.position = Player.transform.position + new Vector3(1.25f, 0, 0);
+        rock.AddComponent<BoxCollider>().size = new Vector3(1.5f, 0.5f, 1);
+        rock.AddComponent<DemageCollider>().demage = 10;
+        Run("frames 1");
+        Assert.Contains("sound enemy_hit", Printed());
+        Assert.Equal(90, Player.vitalBehaviour.hitPoints);
+        Object.Destroy(rock);
+
         Run("key RightArrow", "frames 140");
         Assert.Contains("sound enemy_hit", Printed());
-        Assert.Equal(75, Player.vitalBehaviour.hitPoints);
+        Assert.Equal(65, Player.vitalBehaviour.hitPoints);
     }
 
     [Fact]

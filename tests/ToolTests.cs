@@ -56,6 +56,12 @@ public class ToolTests : Play
         Run("frames 1");
         Assert.Equal(4, ground.transform.childCount);
         Assert.All(ground.GetComponentsInChildren<tk2dSprite>().Skip(1), s => Assert.Equal(0.9f, s.transform.position.y, 3));
+        ground.transform.position = new Vector3(30, 0, 0);
+        ground.GetComponent<GrassGenerator>().generate = true;
+        Run("frames 1");
+        Transform first = ground.transform.GetChild(4);
+        Assert.InRange(first.position.x, 21, 25);
+        Assert.Equal(0.9f, first.position.y, 3);
 
         PanelOrganizer organizer = PanelOrganizer.Get();
         organizer.roots = new[] { Find("Map"), Find("Sounds") };

@@ -59,9 +59,9 @@ public class GrassGenerator : MonoBehaviour
             grassSprite.SetSprite(PanelOrganizer.Get().seasonBackground1, "grass" + grassId);
             grassSprite.scale = new Vector3(1f, 1f, 1f);
             
-            // The random offset is added to the running x, so spacing drifts instead of jittering
-            // around fixed slots.
-            nextPosition.x += UnityEngine.Random.Range(-grassLenght / 2, grassLenght / 2);
+            // The random offset jitters each piece around its fixed slot.
+            float offset = UnityEngine.Random.Range(-grassLenght / 2, grassLenght / 2);
+            nextPosition.x += offset;
 
             nextPosition.z = transform.position.z;
             nextPosition.y = transform.position.y + 10;
@@ -77,7 +77,7 @@ public class GrassGenerator : MonoBehaviour
             nextPosition.z = transform.position.z + 2;
             grassSprite.transform.position = nextPosition;
             
-            nextPosition.x += grassLenght;
+            nextPosition.x += grassLenght - offset;
         }
     }
 }

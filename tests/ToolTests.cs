@@ -56,12 +56,16 @@ public class ToolTests : Play
         Run("frames 1");
         Assert.Equal(4, ground.transform.childCount);
         Assert.All(ground.GetComponentsInChildren<tk2dSprite>().Skip(1), s => Assert.Equal(0.9f, s.transform.position.y, 3));
-        ground.transform.position = new Vector3(30, 0, 0);
-        ground.GetComponent<GrassGenerator>().generate = true;
+        GameObject wide = new GameObject("Wide");
+        wide.transform.position = new Vector3(30, 0, 0);
+        wide.AddComponent<tk2dSprite>().SetSprite(new tk2dSpriteCollectionData { spriteDefinitions = new[] { new tk2dSpriteDefinition { name = "ground", colliderSize = new Vector3(40, 2, 1) } } }, "ground");
+        wide.AddComponent<GrassGenerator>().generate = true;
         Run("frames 1");
-        Transform first = ground.transform.GetChild(4);
-        Assert.InRange(first.position.x, 21, 25);
-        Assert.Equal(0.9f, first.position.y, 3);
+        for (int i = 0; i < 10; i++)
+        {
+            Assert.InRange(wide.transform.GetChild(i).position.x, 10 + 4 * i, 14 + 4 * i);
+            Assert.Equal(0.9f, wide.transform.GetChild(i).position.y, 3);
+        }
 
         PanelOrganizer organizer = PanelOrganizer.Get();
         organizer.roots = new[] { Find("Map"), Find("Sounds") };

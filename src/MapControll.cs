@@ -62,7 +62,7 @@ public class MapControll : Instantiator
     public override void InitInstance()
     {
         instance = this;
-        MonoBehaviour.print("Map initilized");
+        print("Map initilized");
     }
 
     /// <summary>
@@ -73,7 +73,7 @@ public class MapControll : Instantiator
     {
         if (instance == null)
         {
-            instance = (MapControll)UnityEngine.Object.FindObjectOfType(typeof(MapControll));
+            instance = (MapControll)FindObjectOfType(typeof(MapControll));
         }
         return instance;
     }
@@ -84,8 +84,8 @@ public class MapControll : Instantiator
     /// </summary>
     private void Start()
     {
-        BackGround[] componentsInChildren = GetComponentsInChildren<BackGround>(true);
-        foreach (BackGround backGround in componentsInChildren)
+        BackGround[] backGrounds = GetComponentsInChildren<BackGround>(true);
+        foreach (BackGround backGround in backGrounds)
         {
             if (backGround.gameObject.activeInHierarchy)
             {
@@ -99,8 +99,8 @@ public class MapControll : Instantiator
                 backGround.DisableMapFireworks();
             }
         }
-        Level[] componentsInChildren2 = GetComponentsInChildren<Level>(true);
-        foreach (Level level in componentsInChildren2)
+        Level[] levels = GetComponentsInChildren<Level>(true);
+        foreach (Level level in levels)
         {
             level.gameObject.SetActive(false);
         }
@@ -115,7 +115,7 @@ public class MapControll : Instantiator
     {
         // The burst sound follows the ignition particle, so it stops whenever the player is
         // missing, inactive or has no input component.
-        if (player != null && player.gameObject.activeInHierarchy && (bool)player.playerInput && player.playerInput.ignitionParticle.isPlaying)
+        if (player != null && player.gameObject.activeInHierarchy && player.playerInput && player.playerInput.ignitionParticle.isPlaying)
         {
             Sounds.Get().PlayBurst();
         }
@@ -175,18 +175,18 @@ public class MapControll : Instantiator
         {
             // Progress runs 0 to 1 over the window after a 0.1 s hold; e.g. 1.05 s after start
             // gives (1.05-0.1)/1.9 = 0.5.
-            float num = (Time.time - flyThoughStart - FLYTROUGH_DELAY) / (FLYTROUGH_TIME - FLYTROUGH_DELAY);
-            if (num > 1f)
+            float progress = (Time.time - flyThoughStart - FLYTROUGH_DELAY) / (FLYTROUGH_TIME - FLYTROUGH_DELAY);
+            if (progress > 1f)
             {
-                num = 1f;
+                progress = 1f;
             }
-            if (num < 0f)
+            if (progress < 0f)
             {
-                num = 0f;
+                progress = 0f;
             }
-            CameraZoom(num);
+            CameraZoom(progress);
             // Control and the in-game UI return only once zoom reaches its full value.
-            if (num >= 1f)
+            if (progress >= 1f)
             {
                 cameraFlytrough = false;
                 player.inputEnabled = true;
@@ -199,7 +199,7 @@ public class MapControll : Instantiator
     private void FixedUpdate()
     {
         // Also runs during the fly-in so the camera tracks the player while zooming.
-        if ((bool)player || cameraFlytrough)
+        if (player || cameraFlytrough)
         {
             CameraFallow();
         }
@@ -220,10 +220,10 @@ public class MapControll : Instantiator
         {
             loadedLevel.SetActive(false);
             loadedLevel.transform.parent = null;
-            UnityEngine.Object.Destroy(loadedLevel.gameObject);
+            Destroy(loadedLevel.gameObject);
             loadedLevel = null;
             currentLevel = Level.LevelID.Undefined;
-            if ((bool)currentBg)
+            if (currentBg)
             {
                 currentBg.EnableMapFireworks();
             }
@@ -236,13 +236,13 @@ public class MapControll : Instantiator
     /// </summary>
     public void SetBackGround(BackGround.BackGroundType backType)
     {
-        BackGround[] componentsInChildren = GetComponentsInChildren<BackGround>(true);
-        foreach (BackGround backGround in componentsInChildren)
+        BackGround[] backGrounds = GetComponentsInChildren<BackGround>(true);
+        foreach (BackGround backGround in backGrounds)
         {
             backGround.DisableMapFireworks();
             if (backGround.bgType == backType)
             {
-                if ((bool)currentBg && currentBg != backGround)
+                if (currentBg && currentBg != backGround)
                 {
                     backGround.gameObject.SetActive(true);
                     backGround.DisableMapFireworks();
@@ -299,14 +299,13 @@ public class MapControll : Instantiator
         RemoveLoadedLevel();
         currentLevel = level;
         Level[] levels = GetComponentsInChildren<Level>(true);
-        Level[] array = levels;
         // Clones the template whose ID matches; if none matches, loadedLevel stays null and the
         // lines below throw.
-        foreach (Level lvl in array)
+        foreach (Level lvl in levels)
         {
             if (lvl.levelID == currentLevel)
             {
-                loadedLevel = (GameObject)UnityEngine.Object.Instantiate(lvl.gameObject);
+                loadedLevel = (GameObject)Instantiate(lvl.gameObject);
                 loadedLevel.transform.parent = gameControll.transform;
                 loadedLevel.transform.localPosition = Vector3.zero;
                 loadedLevel.transform.localScale = Vector3.one;
@@ -326,10 +325,9 @@ public class MapControll : Instantiator
         prizeToCollect = 0;
         itemsToCollect.Clear();
         ItemExtension[] itemExts = loadedLevel.gameObject.GetComponentsInChildren<ItemExtension>(true);
-        ItemExtension[] array2 = itemExts;
         // Only items with a positive prize count; a level with none is complete at once since 0 >=
         // 0.
-        foreach (ItemExtension iExt in array2)
+        foreach (ItemExtension iExt in itemExts)
         {
             if (iExt.prize > 0)
             {
@@ -358,11 +356,10 @@ public class MapControll : Instantiator
     /// </summary>
     public void InitIgnoreCollision()
     {
-        if ((bool)loadedLevel)
+        if (loadedLevel)
         {
-            ItemExtension[] componentsInChildren = loadedLevel.gameObject.GetComponentsInChildren<ItemExtension>(true);
-            ItemExtension[] array = componentsInChildren;
-            foreach (ItemExtension itemExtension in array)
+            ItemExtension[] itemExts = loadedLevel.gameObject.GetComponentsInChildren<ItemExtension>(true);
+            foreach (ItemExtension itemExtension in itemExts)
             {
                 Physics.IgnoreCollision(itemExtension.GetPhysicsCollider(), player.collider);
             }
@@ -414,9 +411,9 @@ public class MapControll : Instantiator
     private void CameraFallow()
     {
         Rect screenExtents = gameCamera.ScreenExtents;
-        Vector3 position = gameCamera.transform.position;
-        Vector3 position2 = player.transform.position;
-        Vector3 zero = Vector3.zero;
+        Vector3 cameraPos = gameCamera.transform.position;
+        Vector3 playerPos = player.transform.position;
+        Vector3 shift = Vector3.zero;
         // Margins are screen fractions (left, right, bottom, top); the default keeps the player in
         // the middle 20% horizontally.
         cameraMargin = new Vector4(0.4f, 0.6f, 0.4f, 0.6f);
@@ -425,10 +422,10 @@ public class MapControll : Instantiator
             // During burst the band shifts low and widens, giving more view above the player.
             cameraMargin = new Vector4(0.2f, 0.3f, 0.2f, 0.8f);
         }
-        cameraBorders.x = position.x + screenExtents.xMin;
-        cameraBorders.y = position.x + screenExtents.xMax;
-        cameraBorders.z = position.y + screenExtents.yMin;
-        cameraBorders.w = position.y + screenExtents.yMax;
+        cameraBorders.x = cameraPos.x + screenExtents.xMin;
+        cameraBorders.y = cameraPos.x + screenExtents.xMax;
+        cameraBorders.z = cameraPos.y + screenExtents.yMin;
+        cameraBorders.w = cameraPos.y + screenExtents.yMax;
         playerBorders.x = cameraBorders.x + screenExtents.width * cameraMargin.x;
         playerBorders.y = cameraBorders.x + screenExtents.width * cameraMargin.y;
         playerBorders.z = cameraBorders.z + screenExtents.height * cameraMargin.z;
@@ -437,44 +434,44 @@ public class MapControll : Instantiator
         // tolerance.
         if (screenExtents.width < mapBoundry.bounds.size.x + 0.1f)
         {
-            if (position2.x < playerBorders.x)
+            if (playerPos.x < playerBorders.x)
             {
-                zero.x = position2.x - playerBorders.x;
+                shift.x = playerPos.x - playerBorders.x;
             }
-            else if (position2.x > playerBorders.y)
+            else if (playerPos.x > playerBorders.y)
             {
-                zero.x = position2.x - playerBorders.y;
+                shift.x = playerPos.x - playerBorders.y;
             }
             // Pulls the shift back so the camera edge never passes the map edge.
-            if (cameraBorders.x + zero.x < mapBoundry.bounds.min.x)
+            if (cameraBorders.x + shift.x < mapBoundry.bounds.min.x)
             {
-                zero.x += mapBoundry.bounds.min.x - (cameraBorders.x + zero.x);
+                shift.x += mapBoundry.bounds.min.x - (cameraBorders.x + shift.x);
             }
-            else if (cameraBorders.y + zero.x > mapBoundry.bounds.max.x)
+            else if (cameraBorders.y + shift.x > mapBoundry.bounds.max.x)
             {
-                zero.x -= cameraBorders.y + zero.x - mapBoundry.bounds.max.x;
+                shift.x -= cameraBorders.y + shift.x - mapBoundry.bounds.max.x;
             }
         }
         if (screenExtents.height < mapBoundry.bounds.size.y + 0.1f)
         {
-            if (position2.y < playerBorders.z)
+            if (playerPos.y < playerBorders.z)
             {
-                zero.y = position2.y - playerBorders.z;
+                shift.y = playerPos.y - playerBorders.z;
             }
-            else if (position2.y > playerBorders.w)
+            else if (playerPos.y > playerBorders.w)
             {
-                zero.y = position2.y - playerBorders.w;
+                shift.y = playerPos.y - playerBorders.w;
             }
-            if (cameraBorders.z + zero.y < mapBoundry.bounds.min.y)
+            if (cameraBorders.z + shift.y < mapBoundry.bounds.min.y)
             {
-                zero.y += mapBoundry.bounds.min.y - (cameraBorders.z + zero.y);
+                shift.y += mapBoundry.bounds.min.y - (cameraBorders.z + shift.y);
             }
-            else if (cameraBorders.w + zero.y > mapBoundry.bounds.max.y)
+            else if (cameraBorders.w + shift.y > mapBoundry.bounds.max.y)
             {
-                zero.y -= cameraBorders.w + zero.y - mapBoundry.bounds.max.y;
+                shift.y -= cameraBorders.w + shift.y - mapBoundry.bounds.max.y;
             }
         }
-        gameCamera.transform.position = gameCamera.transform.position + zero;
+        gameCamera.transform.position = gameCamera.transform.position + shift;
     }
 
     /// <summary>
@@ -483,21 +480,21 @@ public class MapControll : Instantiator
     /// </summary>
     private void CameraZoom(float interval)
     {
-        float num = mapBoundry.bounds.size.x / mapBoundry.bounds.size.y;
-        float num2 = gameCamera.ScreenExtents.width / gameCamera.ScreenExtents.height;
+        float mapAspect = mapBoundry.bounds.size.x / mapBoundry.bounds.size.y;
+        float screenAspect = gameCamera.ScreenExtents.width / gameCamera.ScreenExtents.height;
         // A map wider than the screen's aspect ratio is fitted by height.
-        bool flag = num > num2;
-        float num3;
-        if (flag)
+        bool fitHeight = mapAspect > screenAspect;
+        float zoom;
+        if (fitHeight)
         {
-            num3 = gameCamera.ZoomFactor * gameCamera.ScreenExtents.height / mapBoundry.bounds.size.y;
+            zoom = gameCamera.ZoomFactor * gameCamera.ScreenExtents.height / mapBoundry.bounds.size.y;
         }
         else
         {
-            num3 = gameCamera.ZoomFactor * gameCamera.ScreenExtents.width / mapBoundry.bounds.size.x;
+            zoom = gameCamera.ZoomFactor * gameCamera.ScreenExtents.width / mapBoundry.bounds.size.x;
         }
-        num3 += interval * (1f - num3);
-        gameCamera.ZoomFactor = num3;
+        zoom += interval * (1f - zoom);
+        gameCamera.ZoomFactor = zoom;
     }
 
     public void RestoreCameraPos()

@@ -173,7 +173,7 @@ public class PanelOrganizer : MonoBehaviour
         else
         {
             // The next level is simply the following enum value.
-            Level.LevelID levelID = (Level.LevelID)MapControll.Get().currentLevel + 1;
+            Level.LevelID levelID = MapControll.Get().currentLevel + 1;
             GameUI.Get().DesactivateAll();
             MapControll.Get().InitMap(levelID);
         }

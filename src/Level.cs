@@ -96,15 +96,15 @@ public class Level : MonoBehaviour
         PlayerPrefs.SetInt(locked_id, 1);
     }
 
-    public static void SetStar(LevelID levelIde, bool flag)
+    public static void SetStar(LevelID levelId, bool flag)
     {
-        string key = levelIde + "_star";
+        string key = levelId + "_star";
         PlayerPrefs.SetInt(key, flag ? 1 : 0);
     }
 
-    public static bool GetStar(LevelID levelIde)
+    public static bool GetStar(LevelID levelId)
     {
-        string key = levelIde + "_star";
+        string key = levelId + "_star";
         return PlayerPrefs.GetInt(key) != 0;
     }
 }

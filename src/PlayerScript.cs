@@ -47,7 +47,7 @@
 
 		private float minY = -0.1f;
 
-		private float delataY = 0.5f;
+		private float deltaY = 0.5f;
 
 		void Start()
 		{
@@ -71,7 +71,7 @@
 				// sweep takes 0.3 s.
 				if (headUp)
 				{
-					offsetY += Time.deltaTime * delataY;
+					offsetY += Time.deltaTime * deltaY;
 
 					if (offsetY > maxY)
 					{
@@ -81,7 +81,7 @@
 				}
 				else
 				{
-					offsetY -= Time.deltaTime * delataY;
+					offsetY -= Time.deltaTime * deltaY;
 
 					if (offsetY < minY)
 					{
@@ -101,7 +101,7 @@
 			// Destruction effects fire once; endParticlesInit blocks repeats on later hits.
 			if ((vitalBehaviour.hitPoints <= 0) && !endParticlesInit)
 			{
-				Sounds.Get().PlayPlauyerDestroy();
+				Sounds.Get().PlayPlayerDestroy();
 
 				// Smoke
 				smokeParticles.gameObject.SetActive(true);

@@ -77,7 +77,7 @@ public class Sounds : Instantiator
         doorOff.Play();
     }
 
-    public void PlayPlauyerDestroy()
+    public void PlayPlayerDestroy()
     {
         playerDestroy.Play();
     }

@@ -58,7 +58,7 @@ public class VitalBehaviour : MonoBehaviour
             hitPoints -= demageCollider.GetDemage();
         }
 		
-		ProcessDestuctor(field.collider.gameObject);
+		ProcessDestructor(field.collider.gameObject);
 
         if (isPlayer)
         {
@@ -76,7 +76,7 @@ public class VitalBehaviour : MonoBehaviour
             hitPoints -= demageDone;
         }
 
-		ProcessDestuctor(col.gameObject);
+		ProcessDestructor(col.gameObject);
 
         if (isPlayer && col.GetComponent<ItemExtension>() == null)
         {
@@ -84,7 +84,7 @@ public class VitalBehaviour : MonoBehaviour
         }
     }
 
-    void ProcessDestuctor(GameObject desctructor)
+    void ProcessDestructor(GameObject destructor)
     {
 		// The vanish flag keeps the destroy timer from restarting on later hits after hit points
 		// first reach zero.

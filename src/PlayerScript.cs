@@ -263,10 +263,8 @@
 					weaponItem = null;
 				}
 
-				// COllision ignoring
-				Collider c1 = itemExt.GetPhysicsCollider();
-				Collider c2 = this.collider;
-				Physics.IgnoreCollision(c1, c2);
+				// Collision ignoring
+				Physics.IgnoreCollision(itemExt.GetPhysicsCollider(), this.collider);
 			}
 		}
 
